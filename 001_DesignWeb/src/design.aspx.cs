@@ -277,6 +277,7 @@ namespace DesignWeb
 		private void InitializeComponent()
 		{    
 			this.Load += new System.EventHandler(this.Page_Load);
+			this.GridWeb1.SheetTabClick += new System.EventHandler(this.GridWeb1_SheetTabClick);
 		}
 
 		/// <summary>
