@@ -19,7 +19,7 @@ public class DesignPageTests : IDisposable
 
 	public void Dispose() => Directory.Delete(folder, true);
 
-	static DesignHost NewHost() => DesignHost.Create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../001_DesignWeb/src"));
+	static DesignHost NewHost() => DesignHost.Create(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../DesignWeb"));
 
 	string Run(DesignCmd cmd, string activeCell = "", int tabIndex = -1)
 	{
