@@ -14,7 +14,7 @@ namespace Aspose.Grid.Web.Design
         [STAThread]
         static void Main()
         {
-            Aspose.Grid.Web.Design.ViewerStyleTemplate.Tridione();
+            Aspose.Grid.Web.Design.ViewerStyleTemplate.ShowDesigner();
 
         }
     }

@@ -8,7 +8,7 @@ namespace Aspose.Grid.Web.Design
 		/// <summary>
 		/// Starts the design-time UI on the web root, the parent of the folder that holds the exe.
 		/// </summary>
-		public static void Tridione()
+		public static void ShowDesigner()
 		{
 			string webRoot = Path.GetDirectoryName(Path.GetDirectoryName(Application.ExecutablePath));
 			Application.Run(new DesignForm(new DesignParameters(), DesignHost.Create(webRoot)));
