@@ -34,7 +34,7 @@ namespace DesignWeb
 		{
 			get
 			{
-				return (System.Web.HttpApplication)this.Context.ApplicationInstance;
+				return this.Context.ApplicationInstance;
 			}
 		}
 
@@ -117,11 +117,11 @@ namespace DesignWeb
 							// Import can change how many sheets there are and what they are
 							// called, so the editor's sheet list is rebuilt from the grid's
 							// sheets, in grid order.
-							ArrayList array1 = new ArrayList();
+							ArrayList importedSheetNames = new ArrayList();
 							foreach(WebWorksheet worksheet in GridWeb1.WebWorksheets)
-								array1.Add(worksheet.Name);
+								importedSheetNames.Add(worksheet.Name);
 
-							designParameters.loadNewSheets((string [])array1.ToArray(typeof(String)));
+							designParameters.loadNewSheets((string [])importedSheetNames.ToArray(typeof(String)));
 
 							break;
 						case DesignCmd.Open:
@@ -143,12 +143,12 @@ namespace DesignWeb
 								GridWeb1.EnableClientColumnOperations, GridWeb1.EnableClientMergeOperations);
 
 							designParameters.clearCmd();
-							ArrayList array2 = new ArrayList();
+							ArrayList openedSheetNames = new ArrayList();
 
 							foreach(WebWorksheet worksheet in GridWeb1.WebWorksheets)
-								array2.Add(worksheet.Name);
+								openedSheetNames.Add(worksheet.Name);
 
-							designParameters.loadNewSheets((string [])array2.ToArray(typeof(String)));
+							designParameters.loadNewSheets((string [])openedSheetNames.ToArray(typeof(String)));
 
 							break;
 						case DesignCmd.Save:
